@@ -45,11 +45,9 @@ namespace Updaters_Rebar
             {
                 foreach (var idDelete in listDelete)
                 {
-                    // The lookup looks for a locked entry whose id value is -1 and ignores
-                    // idDelete, so it gives the same result on every pass of the loop.
-                    ElementId idFind = lockElementsDelete.Find(x => x.Value.Equals((long)-1));
-                    // When that entry is found, the error is posted once per deleted id, always
-                    // over the whole deleted list.
+                    ElementId idFind = lockElementsDelete.Find(x => x.Value.Equals(idDelete.Value));
+                    // For each deleted id that is locked, the error is posted over the whole
+                    // deleted list.
                     if (idFind != null)
                     FailuresUtils.CallFailure(doc, listDelete.ToList(), failId);
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.UI;
 
 using Autodesk.Revit;
@@ -12,7 +11,6 @@ using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.ApplicationServices;
 
 using Autodesk.Revit.DB.Events;
-using Autodesk.Revit.UI.Events;
 using LibraryRevit;
 using Transaction = Autodesk.Revit.DB.Transaction;
 using Autodesk.Revit.DB.Structure;

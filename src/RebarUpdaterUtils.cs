@@ -276,16 +276,33 @@ namespace Updaters_Rebar
                 catch (Exception)
                 {
 
-                    // The parameter name is appended with no space after the text.
-                    TaskDialog.Show("Soluciones Estructurales", "Se ha producido un error al copiar el parametro" + par.Definition.Name);
+                    TaskDialog.Show("Soluciones Estructurales", "Se ha producido un error al copiar el parametro " + par.Definition.Name);
                 }
 
             }
         }
 
+        /// <summary>
+        /// Takes the site-bend parameter from a rebar of the document for the modify handler, and adds
+        /// the updater's trigger for its changes. A document without such a bar registers nothing.
+        /// </summary>
         public static void RegisterTiggerParameterDO(Document doc, FailureDefinitionId failId, AddInId addInId)
         {
-            
+            foreach (Element rebar in new FilteredElementCollector(doc).OfClass(typeof(Rebar)))
+            {
+                Parameter parDobladoObra = rebar.get_Parameter(SharedParametersGuid.BendSite);
+                if (parDobladoObra == null)
+                {
+                    continue;
+                }
+
+                RebarUpdater._parDobladoObra = parDobladoObra;
+                UpdaterRegistry.AddTrigger(
+                    new RebarUpdater(addInId).GetUpdaterId(),
+                    new ElementCategoryFilter(BuiltInCategory.OST_Rebar),
+                    Element.GetChangeTypeParameter(parDobladoObra));
+                return;
+            }
         }
 
 
