@@ -19,7 +19,7 @@ namespace LibraryRevit
         /// </summary>
         public static List<ElementId> GetRebarLocked(FilteredElementCollector dataStorages)
         {
-            Entity entity = DataStorageSheetSettings.FindEntity(dataStorages, SchemaGuid, out Element dataStorage);
+            Entity entity = DataStorageSheetSettings.FindEntity(dataStorages, SchemaGuid, out _);
             return entity?.Get<IList<ElementId>>(FieldName)?.ToList();
         }
     }

@@ -18,7 +18,7 @@ namespace LibraryRevit
         /// </summary>
         public static IDictionary<ElementId, ElementId> GetSheetRebars(FilteredElementCollector dataStorages)
         {
-            Entity entity = FindEntity(dataStorages, SchemaGuid, out Element dataStorage);
+            Entity entity = FindEntity(dataStorages, SchemaGuid, out _);
             return entity?.Get<IDictionary<ElementId, ElementId>>(FieldName);
         }
 
