@@ -46,10 +46,9 @@ namespace Updaters_Rebar
                 foreach (var idDelete in listDelete)
                 {
                     ElementId idFind = lockElementsDelete.Find(x => x.Value.Equals(idDelete.Value));
-                    // For each deleted id that is locked, the error is posted over the whole
-                    // deleted list.
+                    // Each deleted id that is locked gets its own error, naming that element.
                     if (idFind != null)
-                    FailuresUtils.CallFailure(doc, listDelete.ToList(), failId);
+                    FailuresUtils.CallFailure(doc, new List<ElementId> { idDelete }, failId);
                 }
             }
 

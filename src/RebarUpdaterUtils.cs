@@ -176,9 +176,8 @@ namespace Updaters_Rebar
             }
 
             
-            // ToDictionary throws if two parameters share a name; that exception is outside the
-            // try below and stops the copy.
-            Dictionary<string, Parameter> _dicParameter = listParameters.ToDictionary(x => x.Definition.Name);
+            // Where two parameters share a name, the first one in order is the one written.
+            Dictionary<string, Parameter> _dicParameter = listParameters.GroupBy(x => x.Definition.Name).ToDictionary(x => x.Key, x => x.First());
 
             foreach (var par in listParameters)
             {

@@ -33,7 +33,8 @@ namespace Updaters_Rebar.Tests
             Host.Edit(doc, () => doc.Delete(other.Id));
             Assert.Empty(doc.PostedFailures);
 
-            Host.Edit(doc, () => doc.Delete(bar.Id));
+            Rebar third = Host.AddBar(doc, 1, 1);
+            Host.Edit(doc, () => { doc.Delete(bar.Id); doc.Delete(third.Id); });
             FailureMessage failure = Assert.Single(doc.PostedFailures);
             Assert.Equal(new[] { bar.Id }, failure.GetFailingElements());
         }
