@@ -50,10 +50,9 @@ namespace Updaters_Rebar
         /// <param name="data">Datos de Revit</param>
         public void Execute(UpdaterData data)
         {
-            // The variable name says added, but it holds the deleted ids; deletions are handled
-            // first, then additions, then modifications.
-            ICollection<ElementId> addedElementIds = data.GetDeletedElementIds();
-            if (addedElementIds.Any()) RebarDeleteExecute.Execute(data,failId);
+            // Deletions are handled first, then additions, then modifications.
+            ICollection<ElementId> deletedElementIds = data.GetDeletedElementIds();
+            if (deletedElementIds.Any()) RebarDeleteExecute.Execute(data,failId);
 
             ICollection<ElementId> addedElements = data.GetAddedElementIds();
             if (addedElements.Any()) RebarAddExecute.Execute(data);
