@@ -19,7 +19,7 @@ namespace Updaters_Rebar
             var failId = new FailureDefinitionId(guid);
             // The definition must be created during application startup; the returned definition
             // object is not kept.
-            var failDef = FailureDefinition.CreateFailureDefinition(
+            FailureDefinition.CreateFailureDefinition(
                                                                 failId,
                                                                 FailureSeverity.Error,
                                                                 "Existen Elementos bloqueados, proceda a debloquearlos o comuniquese con su BIM Manager. \n - En caso no se encuentre la solución por favor comunicarse con su proveedor de Sofware Soluciones Estructurales."
@@ -36,7 +36,7 @@ namespace Updaters_Rebar
         {
             FailureMessage failureMes = new FailureMessage(FailureId);
             failureMes.SetFailingElements(elementLock);
-            FailureMessageKey message = doc.PostFailure(failureMes);
+            doc.PostFailure(failureMes);
         }
 
     }

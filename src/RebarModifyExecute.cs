@@ -36,10 +36,8 @@ namespace Updaters_Rebar
             foreach (var item in listIdModif)
             {
                 
-                // The static parameter is read on every pass; both here and as a trigger key it
-                // may be null if nothing has assigned it.
-                Parameter parDoblarEnObrasQuaviria = RebarUpdater._parDobladoObra;
-
+                // The static parameter is read on every pass as a trigger key; it may be null if
+                // nothing has assigned it.
                 var changeGeometry = data.IsChangeTriggered(item, Element.GetChangeTypeGeometry());
                 var paramerDobladoObraChange = data.IsChangeTriggered(item, Element.GetChangeTypeParameter(RebarUpdater._parDobladoObra));
                 // Only geometry edits or changes to the site-bend flag lead to the dimensions

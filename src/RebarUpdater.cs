@@ -29,7 +29,7 @@ namespace Updaters_Rebar
         static AddInId m_appId;
         static UpdaterId m_updaterId;
         /// <summary>
-        /// This static field is read by the modify handler both as a trigger key and as a value.
+        /// This static field is read by the modify handler as a trigger key.
         /// </summary>
         public static Parameter _parDobladoObra;
         FailureDefinitionId failId = null; 

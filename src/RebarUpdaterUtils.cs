@@ -243,7 +243,7 @@ namespace Updaters_Rebar
                         case "Alfa":
                             // Angles are turned from internal radians into degrees, for example
                             // π/2 becomes "90.00".
-                            double Alfa = UnitUtils.ConvertFromInternalUnits((par.AsDouble()), UnitTypeId.Degrees);
+                            double Alfa = UnitUtils.ConvertFromInternalUnits(par.AsDouble(), UnitTypeId.Degrees);
                             Alfa = Math.Round(Alfa, 2);
                             _dicParameter["QC_DimAlfa"].Set(Alfa.ToString("0.00"));
                             break;
