@@ -184,9 +184,8 @@ namespace Updaters_Rebar
                 try
                 {
 
-                    // This built-in parameter id is compared as a number, and its value is taken
-                    // to be the id of the shape element.
-                    if (par.Id.Value == Convert.ToInt64("-1017015"))
+                    // The shape parameter's value is taken to be the id of the shape element.
+                    if (par.Id.Value == (long)BuiltInParameter.REBAR_SHAPE)
                     {
                         Element element = doc.GetElement(par.AsElementId());
 
